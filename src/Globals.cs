@@ -85,5 +85,5 @@ public class Globals {
         }
     }
     
-    public enum SCREEN { ENDGAME, GAME, SETTINGS };
+    public enum SCREEN { END_GAME, GAME, SETTINGS };
 }
