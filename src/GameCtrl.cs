@@ -642,6 +642,9 @@ public class GameCtrl : MonoBehaviour
 
 	private void NewLevel()
 	{
+		// The old board's pending selection goes with it.
+		ResetTiles();
+		waitingForFlip = false;
 		if (lives != null)
 		{
 			foreach (Text life in lives)
