@@ -189,7 +189,7 @@ public static class Example
 	/// <summary>
 	/// What the screen shows: face-up tiles by their fruit, face-down ones as #.
 	/// </summary>
-	public static string Show()
+	static string Show()
 	{
 		StringBuilder screen = new StringBuilder();
 		if (game.imgLevel.color.a > 0f)

@@ -24,7 +24,7 @@ namespace UnityEngine {
         public static float deltaTime { get; set; }
     }
 
-    public enum KeyCode { None, Escape }
+    public enum KeyCode { Escape }
 
     public static class Input {
         /// <summary>
