@@ -119,9 +119,10 @@ public static class Example
 				if (tilesReached)
 				{
 					PointerEventData data = new PointerEventData { delta = new Vector2(float.Parse(words[1]), float.Parse(words[2])) };
-					Tiles()[0].OnBeginDrag(data);
-					Tiles()[0].OnDrag(data);
-					Tiles()[0].OnEndDrag(data);
+					TileCtrl tile = Tiles()[0];
+					tile.OnBeginDrag(data);
+					tile.OnDrag(data);
+					tile.OnEndDrag(data);
 				}
 				break;
 			case "key":
