@@ -56,6 +56,7 @@ public class DragCtrl : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDrag
 	// Called when player beginning to drag.
 	public void OnBeginDrag (PointerEventData data) {
 		dragging = true;
+		rebound = false;
 	}
 
 	// Called when player is dragging.

@@ -266,6 +266,11 @@ public class GameCtrl : MonoBehaviour
 	public void AcceptSettings()
 	{
 		ShowSettings(false);
+		// A new mode starts a new game, as the board holds sets of the old size.
+		if (tiles.Length != numSets * GetTileSetNum())
+		{
+			NewGame();
+		}
 	}
 
 	public void Click()
@@ -852,6 +857,10 @@ public class GameCtrl : MonoBehaviour
 	{
 		string adID;
 		adID = "ca-app-pub-0000000000000000/0000000000";
+		if (interstitial != null)
+		{
+			interstitial.Destroy();
+		}
 		interstitial = new InterstitialAd(adID);
 		interstitial.OnAdLoaded += new System.EventHandler<System.EventArgs>(HandleInterstitialLoaded);
 		interstitial.OnAdFailedToLoad += new System.EventHandler<AdFailedToLoadEventArgs>(HandleInterstitialFailedToLoad);

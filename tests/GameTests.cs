@@ -213,14 +213,18 @@ public class GameTests
 				Example.Command("key escape");
 				Example.Command("press ok");
 				Assert.False(game.pnlSettings.activeSelf);
+				Example.Command("wait 2");
+				// The mode takes a new board with sets of three.
+				Assert.Equal(6, Example.Tiles().Length);
 				Example.Command("press exit");
 				Example.Command("press exitend");
 				TileCtrl[][] sets = Sets();
-				Click(sets[0][0]);
-				Click(sets[1][0]);
-				Example.Command("wait 0.55");
-				Click(sets[0][0]);
-				Click(sets[1][0]);
+				for (int life = 0; life < 3; life++)
+				{
+					Click(sets[0][0]);
+					Click(sets[1][0]);
+					Example.Command("wait 0.55");
+				}
 				Assert.True(game.pnlEndGame.activeSelf);
 				Example.Command("key escape");
 			});

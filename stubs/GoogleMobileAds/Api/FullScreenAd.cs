@@ -7,7 +7,7 @@ namespace GoogleMobileAds.Api
 {
     public abstract class FullScreenAd
     {
-        private bool loaded;
+        protected bool loaded;
 
         public event EventHandler<EventArgs> OnAdLoaded;
         public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
@@ -49,6 +49,11 @@ namespace GoogleMobileAds.Api
         public void LoadAd(AdRequest request)
         {
             Load();
+        }
+
+        public void Destroy()
+        {
+            loaded = false;
         }
     }
 
