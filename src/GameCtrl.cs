@@ -134,14 +134,14 @@ public class GameCtrl : MonoBehaviour
 
 	void Start()
 	{
-		gameType = (GameType)PlayerPrefs.GetInt("GAME_TYPE", (int)GameType.TWOS);
+		gameType = (GameType)PlayerPrefs.GetInt(Globals.PREF_GAME_TYPE, (int)GameType.TWOS);
 		levelTransition = LevelTransition.NONE;
 		levelTransitionTime = 0f;
 		score = 0;
 		scoreTop = PlayerPrefs.GetInt(GetHighScorePref(), 0);
 		screen = Globals.SCREEN.GAME;
 		// Sound defaults to on when no setting is saved.
-		soundOn = PlayerPrefs.GetInt("SOUND", 1) > 0;
+		soundOn = PlayerPrefs.GetInt(Globals.PREF_SOUND, 1) > 0;
 		theme = Theme.NONE;
 
 		togSound.isOn = soundOn;
@@ -165,21 +165,21 @@ public class GameCtrl : MonoBehaviour
 		srcSuccess = Globals.CreateAudioSource(this.gameObject, clipSuccess);
 		srcTile = Globals.CreateAudioSource(this.gameObject, clipTile);
 
-		txtAd.text = "Watch Ad";
-		txtCredits.text = "CREDITS\nAudio: Hydrogen Drum Machine 0.9.7\nFont: Fira Mono (www.fontsquirrel.com)";
-		txtExit.text = "Exit Game";
-		txtExitEndGame.text = "Exit Game";
-		txtGameOver.text = "GAME OVER";
-		txtOkay.text = "OK";
-		txtReplay.text = "REPLAY";
+		txtAd.text = GameText.WATCH_AD;
+		txtCredits.text = GameText.CREDITS;
+		txtExit.text = GameText.EXIT;
+		txtExitEndGame.text = GameText.EXIT;
+		txtGameOver.text = GameText.GAME_OVER;
+		txtOkay.text = GameText.OKAY;
+		txtReplay.text = GameText.REPLAY;
 		txtScore.text = score.ToString();
-		txtScoreTop.text = "TOP " + scoreTop;
-		txtSettings.text = "SETTINGS";
-		txtSound.text = "Sound";
-		txtTwos.text = "Normal";
-		txtThrees.text = "333s";
-		txtFours.text = "4444s";
-		txtVersion.text = "VERSION\n" + Application.version;
+		txtScoreTop.text = GameText.TOP_SCORE + " " + scoreTop;
+		txtSettings.text = GameText.SETTINGS;
+		txtSound.text = GameText.SOUND;
+		txtTwos.text = GameText.TWOS;
+		txtThrees.text = GameText.THREES;
+		txtFours.text = GameText.FOURS;
+		txtVersion.text = GameText.VERSION + Application.version;
 		SetGameTypeText();
 
 		rewardBasedVideo = RewardBasedVideoAd.Instance;
@@ -416,7 +416,7 @@ public class GameCtrl : MonoBehaviour
 
 	public void ToggleSound(bool toggleOn)
 	{
-		PlayerPrefs.SetInt("SOUND", toggleOn ? 1 : 0);
+		PlayerPrefs.SetInt(Globals.PREF_SOUND, toggleOn ? 1 : 0);
 		soundOn = toggleOn;
 		Click();
 	}
@@ -477,11 +477,11 @@ public class GameCtrl : MonoBehaviour
 		switch (gameType)
 		{
 			case GameType.THREES:
-				return "TOP_SCORE_THREES";
+				return Globals.PREF_TOP_SCORE_THREES;
 			case GameType.FOURS:
-				return "TOP_SCORE_FOURS";
+				return Globals.PREF_TOP_SCORE_FOURS;
 			default:
-				return "TOP_SCORE";
+				return Globals.PREF_TOP_SCORE;
 		}
 	}
 
@@ -535,7 +535,7 @@ public class GameCtrl : MonoBehaviour
 		if (score > scoreTop)
 		{
 			scoreTop = score;
-			txtScoreTop.text = "TOP " + scoreTop;
+			txtScoreTop.text = GameText.TOP_SCORE + " " + scoreTop;
 			PlayerPrefs.SetInt(GetHighScorePref(), scoreTop);
 		}
 
@@ -627,7 +627,7 @@ public class GameCtrl : MonoBehaviour
 
 		imgLevel.raycastTarget = true;
 		levelTransition = LevelTransition.IN;
-		txtLevel.text = "Level " + level;
+		txtLevel.text = GameText.LEVEL + " " + level;
 		// The first level and replays show the overlay at full opacity and set the time to the IN
 		// end. The next Update then reaches lerpVal >= 1 at once and calls NewLevel without a
 		// fade-in.
@@ -806,7 +806,7 @@ public class GameCtrl : MonoBehaviour
 			tiles[i].GameCtrl = this;
 			tiles[i].ImageID = tileImageIDs[i];
 			tiles[i].gameObject.GetComponentInChildren<SpriteRenderer>().sprite = spritesFruit[tileImageIDs[i]];
-			tiles[i].GetComponent<Renderer>().material.SetTexture("_MainTex", texsWood[Random.Range(0, texsWood.Length)]);
+			tiles[i].GetComponent<Renderer>().material.SetTexture(Globals.TEXTURE_MAIN, texsWood[Random.Range(0, texsWood.Length)]);
 		}
 
 		ColorBlock colors = butExit.colors;
@@ -890,12 +890,12 @@ public class GameCtrl : MonoBehaviour
 
 	private void SetGameType(GameType toggledGameType)
 	{
-		PlayerPrefs.SetInt("GAME_TYPE", (int)toggledGameType);
+		PlayerPrefs.SetInt(Globals.PREF_GAME_TYPE, (int)toggledGameType);
 		gameType = toggledGameType;
 		// Each mode keeps its own top score, so the displayed best is reloaded from the new mode's
 		// key.
 		scoreTop = PlayerPrefs.GetInt(GetHighScorePref(), 0);
-		txtScoreTop.text = "TOP " + scoreTop;
+		txtScoreTop.text = GameText.TOP_SCORE + " " + scoreTop;
 		SetGameTypeText();
 	}
 
@@ -907,21 +907,21 @@ public class GameCtrl : MonoBehaviour
 		switch (gameType)
 		{
 			case GameType.THREES:
-				typeNew = "333s";
-				typeCur = "333s";
+				typeNew = GameText.THREES;
+				typeCur = GameText.THREES;
 				break;
 			case GameType.FOURS:
-				typeNew = "4444s";
-				typeCur = "4444s";
+				typeNew = GameText.FOURS;
+				typeCur = GameText.FOURS;
 				break;
 			case GameType.TWOS:
 			default:
-				typeNew = "Game";
-				typeCur = "Normal";
+				typeNew = GameText.GAME;
+				typeCur = GameText.TWOS;
 				break;
 		}
 
-		txtNewGame.text = "New " + typeNew;
+		txtNewGame.text = GameText.NEW + " " + typeNew;
 		txtGameType.text = typeCur;
 	}
 	
