@@ -26,7 +26,7 @@ public class DragCtrl : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDrag
 		if (rebound == true) {
 			// Progress is read before this frame's time is added, so the first rebound frame stays
 			// at endCamPos; the spring lasts 0.2 seconds.
-			percentLerp = currentLerpTime / 0.2f;
+			percentLerp = currentLerpTime / Globals.REBOUND_TIME;
 			currentLerpTime += Time.deltaTime;
 			Vector3 newCamPos = gameCamera.transform.position;
 			if (newCamPos.x < -BoundX) {
@@ -63,8 +63,8 @@ public class DragCtrl : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDrag
 	public void OnDrag (PointerEventData data) {
 		// A zero bound locks that axis. The camera moves against the pointer, so a 10-pixel delta
 		// at 0.016 s shifts it 1.28 units.
-		float x = (BoundX == 0) ? 0 : -data.delta.x * 8 * Time.deltaTime;
-		float y = (BoundY == 0) ? 0 : -data.delta.y * 8 * Time.deltaTime;
+		float x = (BoundX == 0) ? 0 : -data.delta.x * Globals.DRAG_SPEED * Time.deltaTime;
+		float y = (BoundY == 0) ? 0 : -data.delta.y * Globals.DRAG_SPEED * Time.deltaTime;
 		// ClampX/ClampY are hard limits while dragging; afterwards the camera springs back inside
 		// BoundX/BoundY.
 		gameCamera.transform.position = new Vector3 (Mathf.Clamp (gameCamera.transform.position.x + x, -ClampX, ClampX),

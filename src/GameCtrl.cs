@@ -398,7 +398,7 @@ public class GameCtrl : MonoBehaviour
 		// player loses.
 		RequestRewardBasedVideo();
 		ShowEndGame(false);
-		level = 1;
+		level = Globals.START_LEVEL;
 		score = 0;
 		txtScore.text = score.ToString();
 		LevelSetup(true);
@@ -621,8 +621,8 @@ public class GameCtrl : MonoBehaviour
 
 			// Convert.ToByte throws on values outside 0..255. Every theme color channel must
 			// therefore lie between 50 and 205, or building the dark and light shades fails.
-			colorDark = new Color32(System.Convert.ToByte(colorBackground.r - 50), System.Convert.ToByte(colorBackground.g - 50), System.Convert.ToByte(colorBackground.b - 50), 255);
-			colorLight = new Color32(System.Convert.ToByte(colorBackground.r + 50), System.Convert.ToByte(colorBackground.g + 50), System.Convert.ToByte(colorBackground.b + 50), 255);
+			colorDark = new Color32(System.Convert.ToByte(colorBackground.r - Globals.TILE_RGB_INCREASE), System.Convert.ToByte(colorBackground.g - Globals.TILE_RGB_INCREASE), System.Convert.ToByte(colorBackground.b - Globals.TILE_RGB_INCREASE), 255);
+			colorLight = new Color32(System.Convert.ToByte(colorBackground.r + Globals.TILE_RGB_INCREASE), System.Convert.ToByte(colorBackground.g + Globals.TILE_RGB_INCREASE), System.Convert.ToByte(colorBackground.b + Globals.TILE_RGB_INCREASE), 255);
 		}
 
 		imgLevel.raycastTarget = true;
@@ -631,7 +631,7 @@ public class GameCtrl : MonoBehaviour
 		// The first level and replays show the overlay at full opacity and set the time to the IN
 		// end. The next Update then reaches lerpVal >= 1 at once and calls NewLevel without a
 		// fade-in.
-		if (level == 1 || !newTiles)
+		if (level == Globals.START_LEVEL || !newTiles)
 		{
 			levelTransitionTime = Globals.LevelTransitionTimes[(int)LevelTransition.IN];
 			imgLevel.color = colorDark;
@@ -757,18 +757,18 @@ public class GameCtrl : MonoBehaviour
 		int dimY = Mathf.CeilToInt(((float)numTiles) / ((float)dimX));
 		// This is the pixels per world unit at 150 units from the camera, the depth z1 where the
 		// tiles sit: screen height / (2 * 150 * tan(fov / 2)).
-		float scale = Screen.height / (300f * Mathf.Tan(0.5f * dragCtrl.gameCamera.fieldOfView * Mathf.Deg2Rad));
+		float scale = Screen.height / (2f * Globals.CAMERA_DISTANCE * Mathf.Tan(0.5f * dragCtrl.gameCamera.fieldOfView * Mathf.Deg2Rad));
 		// Each tile is 20 units with a 4-unit gap on every side, so the pitch is 24, matching the
 		// spacing used when placing tiles.
-		Vector3 tilesDim = new Vector3((dimY * 20f + (dimY + 1) * 4f) * scale, (dimX * 20f + (dimX + 1) * 4f) * scale, 0f);
+		Vector3 tilesDim = new Vector3((dimY * Globals.TILE_SIZE + (dimY + 1) * Globals.TILE_SPACE) * scale, (dimX * Globals.TILE_SIZE + (dimX + 1) * Globals.TILE_SPACE) * scale, 0f);
 		// The bounds are the half-overflow of the grid beyond the screen, in world units, and are
 		// 0 when the grid fits. The clamps add 20 units of slack past the bounds.
 		dragCtrl.BoundX = tilesDim.x > Screen.width ? (tilesDim.x - Screen.width) / (2f * scale) : 0f;
 		dragCtrl.BoundY = tilesDim.y > Screen.height ? (tilesDim.y - Screen.height) / (2f * scale) : 0f;
-		dragCtrl.ClampX = dragCtrl.BoundX + 20f;
-		dragCtrl.ClampY = dragCtrl.BoundY + 20f;
+		dragCtrl.ClampX = dragCtrl.BoundX + Globals.DRAG_CLAMP_MARGIN;
+		dragCtrl.ClampY = dragCtrl.BoundY + Globals.DRAG_CLAMP_MARGIN;
 
-		float z1 = dragCtrl.gameCamera.transform.position.z + 150f;
+		float z1 = dragCtrl.gameCamera.transform.position.z + Globals.CAMERA_DISTANCE;
 		dragCtrl.transform.localScale = new Vector3(tilesDim.x / scale, tilesDim.y / scale, dragCtrl.transform.localScale.z);
 		dragCtrl.transform.position = new Vector3(dragCtrl.transform.position.x, dragCtrl.transform.position.y, z1);
 
@@ -798,8 +798,8 @@ public class GameCtrl : MonoBehaviour
 			int y = i / dimY;
 			// Tiles are centered on the origin, and y grows downward so the first row is at the
 			// top.
-			float x1 = (x - (dimY - 1) / 2f) * 24f;
-			float y1 = (y - (dimX - 1) / 2f) * -24f;
+			float x1 = (x - (dimY - 1) / 2f) * (Globals.TILE_SIZE + Globals.TILE_SPACE);
+			float y1 = (y - (dimX - 1) / 2f) * -(Globals.TILE_SIZE + Globals.TILE_SPACE);
 			GameObject tileObj = Object.Instantiate(prefabTile, new Vector3(x1, y1, z1), prefabTile.transform.rotation) as GameObject;
 			tiles[i] = tileObj.AddComponent<TileCtrl>();
 			tiles[i].DragCtrl = dragCtrl;
@@ -869,7 +869,7 @@ public class GameCtrl : MonoBehaviour
 		interstitial.OnAdLeavingApplication += new System.EventHandler<System.EventArgs>(HandleInterstitialLeftApplication);
 		AdRequest request = new AdRequest.Builder().Build();
 		interstitial.LoadAd(request);
-		adCount = 4;
+		adCount = Globals.AD_FREQUENCY;
 	}
 
 	private void RequestRewardBasedVideo()
@@ -1046,7 +1046,7 @@ public class GameCtrl : MonoBehaviour
 		txtScore.text = score.ToString();
 		// Resets the interstitial countdown, so a replay is never followed at once by an
 		// interstitial.
-		adCount = 4;
+		adCount = Globals.AD_FREQUENCY;
 		ShowEndGame(false);
 		// Passing false keeps the theme and tileImageIDs, so the replayed level has the same
 		// layout. The fade starts fully opaque, and NewLevel refills the lives.

@@ -4,7 +4,7 @@ public class Globals {
     
     
     public const float CAMERA_DISTANCE = 150;
-    public const float REBOUND_SPEED = 0.2f;
+    public const float REBOUND_TIME = 0.2f;
     public const float SKYBOX_ATM_THICKNESS_MAX = 1.7f;
     public const float SKYBOX_ATM_THICKNESS_MIN = 0.3f;
     public const float SKYBOX_EXPOSURE_MAX = 1.5f;
