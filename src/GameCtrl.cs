@@ -750,17 +750,16 @@ public class GameCtrl : MonoBehaviour
 			tileImageIDs = GetTileImageIDs();
 		}
 
-		// dimX is the row count and dimY the column count, chosen so the grid roughly matches the
-		// camera aspect. For example, 4 tiles at aspect 0.5 gives round(sqrt(8)) = 3 rows and
-		// ceil(4 / 3) = 2 columns.
-		int dimX = Mathf.RoundToInt(Mathf.Sqrt(((float)numTiles) / dragCtrl.gameCamera.aspect));
-		int dimY = Mathf.CeilToInt(((float)numTiles) / ((float)dimX));
+		// The rows and columns are chosen so the grid roughly matches the camera aspect. For
+		// example, 4 tiles at aspect 0.5 gives round(sqrt(8)) = 3 rows and ceil(4 / 3) = 2 columns.
+		int numRows = Mathf.RoundToInt(Mathf.Sqrt(numTiles / dragCtrl.gameCamera.aspect));
+		int numCols = Mathf.CeilToInt((float)numTiles / numRows);
 		// This is the pixels per world unit at 150 units from the camera, the depth z1 where the
 		// tiles sit: screen height / (2 * 150 * tan(fov / 2)).
 		float scale = Screen.height / (2f * Globals.CAMERA_DISTANCE * Mathf.Tan(0.5f * dragCtrl.gameCamera.fieldOfView * Mathf.Deg2Rad));
 		// Each tile is 20 units with a 4-unit gap on every side, so the pitch is 24, matching the
 		// spacing used when placing tiles.
-		Vector3 tilesDim = new Vector3((dimY * Globals.TILE_SIZE + (dimY + 1) * Globals.TILE_SPACE) * scale, (dimX * Globals.TILE_SIZE + (dimX + 1) * Globals.TILE_SPACE) * scale, 0f);
+		Vector3 tilesDim = new Vector3((numCols * Globals.TILE_SIZE + (numCols + 1) * Globals.TILE_SPACE) * scale, (numRows * Globals.TILE_SIZE + (numRows + 1) * Globals.TILE_SPACE) * scale, 0f);
 		// The bounds are the half-overflow of the grid beyond the screen, in world units, and are
 		// 0 when the grid fits. The clamps add 20 units of slack past the bounds.
 		dragCtrl.BoundX = tilesDim.x > Screen.width ? (tilesDim.x - Screen.width) / (2f * scale) : 0f;
@@ -794,12 +793,12 @@ public class GameCtrl : MonoBehaviour
 
 		for (int i = 0; i < numTiles; i++)
 		{
-			int x = i % dimY;
-			int y = i / dimY;
+			int x = i % numCols;
+			int y = i / numCols;
 			// Tiles are centered on the origin, and y grows downward so the first row is at the
 			// top.
-			float x1 = (x - (dimY - 1) / 2f) * (Globals.TILE_SIZE + Globals.TILE_SPACE);
-			float y1 = (y - (dimX - 1) / 2f) * -(Globals.TILE_SIZE + Globals.TILE_SPACE);
+			float x1 = (x - (numCols - 1) / 2f) * (Globals.TILE_SIZE + Globals.TILE_SPACE);
+			float y1 = (y - (numRows - 1) / 2f) * -(Globals.TILE_SIZE + Globals.TILE_SPACE);
 			GameObject tileObj = Object.Instantiate(prefabTile, new Vector3(x1, y1, z1), prefabTile.transform.rotation) as GameObject;
 			tiles[i] = tileObj.AddComponent<TileCtrl>();
 			tiles[i].DragCtrl = dragCtrl;
