@@ -183,13 +183,13 @@ public class GameCtrl : MonoBehaviour
 		SetGameTypeText();
 
 		rewardBasedVideo = RewardBasedVideoAd.Instance;
-		rewardBasedVideo.OnAdLoaded += new System.EventHandler<System.EventArgs>(HandleRewardBasedVideoLoaded);
-		rewardBasedVideo.OnAdFailedToLoad += new System.EventHandler<AdFailedToLoadEventArgs>(HandleRewardBasedVideoFailedToLoad);
-		rewardBasedVideo.OnAdOpening += new System.EventHandler<System.EventArgs>(HandleRewardBasedVideoOpened);
-		rewardBasedVideo.OnAdStarted += new System.EventHandler<System.EventArgs>(HandleRewardBasedVideoStarted);
-		rewardBasedVideo.OnAdRewarded += new System.EventHandler<Reward>(HandleRewardBasedVideoRewarded);
-		rewardBasedVideo.OnAdClosed += new System.EventHandler<System.EventArgs>(HandleRewardBasedVideoClosed);
-		rewardBasedVideo.OnAdLeavingApplication += new System.EventHandler<System.EventArgs>(HandleRewardBasedVideoLeftApplication);
+		rewardBasedVideo.OnAdLoaded += HandleRewardBasedVideoLoaded;
+		rewardBasedVideo.OnAdFailedToLoad += HandleRewardBasedVideoFailedToLoad;
+		rewardBasedVideo.OnAdOpening += HandleRewardBasedVideoOpened;
+		rewardBasedVideo.OnAdStarted += HandleRewardBasedVideoStarted;
+		rewardBasedVideo.OnAdRewarded += HandleRewardBasedVideoRewarded;
+		rewardBasedVideo.OnAdClosed += HandleRewardBasedVideoClosed;
+		rewardBasedVideo.OnAdLeavingApplication += HandleRewardBasedVideoLeftApplication;
 
 		RequestInterstitialAd();
 		NewGame();
@@ -854,18 +854,17 @@ public class GameCtrl : MonoBehaviour
 
 	private void RequestInterstitialAd()
 	{
-		string adID;
-		adID = "ca-app-pub-0000000000000000/0000000000";
+		string adID = "ca-app-pub-0000000000000000/0000000000";
 		if (interstitial != null)
 		{
 			interstitial.Destroy();
 		}
 		interstitial = new InterstitialAd(adID);
-		interstitial.OnAdLoaded += new System.EventHandler<System.EventArgs>(HandleInterstitialLoaded);
-		interstitial.OnAdFailedToLoad += new System.EventHandler<AdFailedToLoadEventArgs>(HandleInterstitialFailedToLoad);
-		interstitial.OnAdOpening += new System.EventHandler<System.EventArgs>(HandleInterstitialOpened);
-		interstitial.OnAdClosed += new System.EventHandler<System.EventArgs>(HandleInterstitialClosed);
-		interstitial.OnAdLeavingApplication += new System.EventHandler<System.EventArgs>(HandleInterstitialLeftApplication);
+		interstitial.OnAdLoaded += HandleInterstitialLoaded;
+		interstitial.OnAdFailedToLoad += HandleInterstitialFailedToLoad;
+		interstitial.OnAdOpening += HandleInterstitialOpened;
+		interstitial.OnAdClosed += HandleInterstitialClosed;
+		interstitial.OnAdLeavingApplication += HandleInterstitialLeftApplication;
 		AdRequest request = new AdRequest.Builder().Build();
 		interstitial.LoadAd(request);
 		adCount = Globals.AD_FREQUENCY;
@@ -873,8 +872,7 @@ public class GameCtrl : MonoBehaviour
 
 	private void RequestRewardBasedVideo()
 	{
-		string adID;
-		adID = "ca-app-pub-0000000000000000/1111111111";
+		string adID = "ca-app-pub-0000000000000000/1111111111";
 		AdRequest request = new AdRequest.Builder().Build();
 		rewardBasedVideo.LoadAd(request, adID);
 	}

@@ -12,22 +12,22 @@ public class TileCtrl : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDrag
     private Animator anim;
 
     private void Start() {
-        this.angleStart = base.transform.rotation.eulerAngles.x;
+        this.angleStart = this.transform.rotation.eulerAngles.x;
         this.flipping = false;
         this.revealed = false;
-        this.anim = base.gameObject.GetComponent<Animator> ();
+        this.anim = this.gameObject.GetComponent<Animator> ();
     }
 	
     private void Update() {
         if(this.flipping) {
             float angleIncrement = Globals.TILE_FLIP_SPEED * Time.deltaTime;
-            base.transform.Rotate(Vector3.right * angleIncrement);
+            this.transform.Rotate(Vector3.right * angleIncrement);
             this.angleTotal += angleIncrement;
             if(this.angleTotal >= Globals.TILE_FLIP_ANGLE) {
                 // Accumulated steps overshoot 180 degrees, so the rotation snaps to the exact
                 // angle. Revealed ends at angleStart + 180 and hidden ends back at angleStart.
                 float angleEnd = this.angleStart + (this.revealed? Globals.TILE_FLIP_ANGLE : 0f);
-                base.transform.rotation = Quaternion.Euler(new Vector3(angleEnd, 0f, 0f));
+                this.transform.rotation = Quaternion.Euler(new Vector3(angleEnd, 0f, 0f));
                 this.flipping = false;
                 // flipping is cleared first, so EndFlip runs once per flip, including the flips
                 // started by FlipBack.
